@@ -27,6 +27,7 @@ namespace AUP_Console
 
         /// <summary>
         /// Блок уставок всех каналов: ток ×10 с 0x400, индекс напряжения с 0x410, счетчик циклов с 0x420
+        /// (адреса байтовые, регистр занимает 2 байта: 24 регистра — байты 0x400..0x42F)
         /// </summary>
         private const ushort SetpointsAddress = 0x400;
         private const ushort SetpointsRegisters = 24;
