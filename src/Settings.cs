@@ -568,8 +568,7 @@ namespace AUP_Console
 
         private byte[] GetGearSwitchTimeUpDownBytes(decimal p)
         {
-            decimal then = (p * 10);
-            return GetBytes(then);
+            return GetBytes(p * 10);
         }
 
         private byte[] GetBytes(decimal p)
