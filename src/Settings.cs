@@ -209,7 +209,7 @@ namespace AUP_Console
             SetLabelValue(firmwareVersion, GetFirmwareVersionValue(answer));
 
             SetNumericUpDownValue(gearSwitchTimeUpDown, GetGearSwitchTimeValue(answer));
-            SetNumericUpDownValue(maxSwitchTimeUpDown, GetmaxSwitchTimeValue(answer));
+            SetNumericUpDownValue(maxSwitchTimeUpDown, GetMaxSwitchTimeValue(answer));
             SetNumericUpDownValue(currentDividerUpDown, GetCurrentDividerValue(answer));
             SetNumericUpDownValue(highVoltageDividerUpDown, GetHighVoltageDividerValue(answer));
             SetNumericUpDownValue(lowVoltageDividerUpDown, GetLowVoltageDividerValue(answer));
@@ -235,7 +235,7 @@ namespace AUP_Console
             return MainForm.GetIntValueFromTwoBytes(answer, 5) / 10.0;
         }
 
-        private double GetmaxSwitchTimeValue(byte[] answer)
+        private double GetMaxSwitchTimeValue(byte[] answer)
         {
             return MainForm.GetIntValueFromTwoBytes(answer, 7);
         }
