@@ -128,7 +128,7 @@ namespace AUP_Console
         /// </summary>
         public void SaveSetpoints(Setpoints setpoints, int channelName, int gearVoltage, decimal gearCurrent)
         {
-            requests.Add(new Request(GetChannelAddress(0x400, channelName), 1, 1, Request.Type.Save,
+            requests.Add(new Request(GetChannelAddress(SetpointsAddress, channelName), 1, 1, Request.Type.Save,
                 (byte)channelName, GetBytes((int)(gearCurrent * 10))));
             requests.Add(new Request(GetChannelAddress(0x410, channelName), 1, 1, Request.Type.Save,
                 (byte)channelName, GetBytes(gearVoltage)));
